@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Stage with no behaviour of its own beyond StageControlBase.
+/// </summary>
+public class EuropaCityMasterControl : StageControlBase
+{
+
+
+}

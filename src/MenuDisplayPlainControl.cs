@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty component; it holds no behaviour.
+/// </summary>
+public class MenuDisplayPlainControl : MonoBehaviour {
+
+
+
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Stage with no behaviour of its own beyond StageControlBase.
+/// </summary>
+public class MilitaryZoneMasterControl : StageControlBase { }
