@@ -180,7 +180,7 @@ public static class Scenes
 		GameObject explosion = MakeEffect("Explosion", tuning);
 		explosion.AddComponent<ScalingScript>().UniformScale = 0.1f;
 		explosion.AddComponent<TimedSelfDestructScript>();
-		explosion.AddComponent<moveToZ25AtAwake>();
+		explosion.AddComponent<moveToZ25AtAwake>().z = 19f;
 		GameObject bomb = MakeEffect("SmartBombExplosion", tuning);
 		bomb.AddComponent<TriParticle01Script>().lifetime = 1.5f;
 		GameObject trail = EngineHost.MakePrefab(Make("TrailParticle", Vector3.zero));
