@@ -2,12 +2,12 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The rules that need no scene: random ranges, authored waves and stereo pan.
+/// Job 16 and the rules that the jobs rest on.
 /// </summary>
 public class RuleTests
 {
 	[Fact]
-	public void RandomCompatKeepsOrderedReversedAndEqualBounds()
+	public void Job16RandomCompatKeepsOrderedReversedAndEqualBounds()
 	{
 		Random.InitState(7);
 		for (int i = 0; i < 500; i++)
@@ -21,7 +21,7 @@ public class RuleTests
 	}
 
 	[Fact]
-	public void WaveTableGetAuthoredIsOneBasedAndNullOutsideTheList()
+	public void Job16WaveTableGetAuthoredIsOneBasedAndNullOutsideTheList()
 	{
 		WaveTable table = ScriptableObject.CreateInstance<WaveTable>();
 		Assert.Null(table.GetAuthored(1));
@@ -43,5 +43,106 @@ public class RuleTests
 		Assert.Equal(-0.6f, StereoPan.FromX(tuning, -40f), 4);
 		tuning.spawnXRange = 0f;
 		Assert.Equal(0f, StereoPan.FromX(tuning, 7.8f));
+	}
+
+	[Fact]
+	public void Job16WaveCountingNeedsAuthoredPlusAddedDeathsOncePerWaveAndOnlyInAWave()
+	{
+		MCPScript mcp = Play.Game();
+		mcp.waves.waves[0].spawnRate = 0.05f;
+		mcp.waves.waves[0].counts = new[] { 2 };
+		Play.Run("wait 6.2");
+		mcp.AddEnemyToCount();
+		mcp.EnemyDead();
+		mcp.EnemyDead();
+		Play.Run("wait 0.02");
+		Assert.Equal(1, GameState.WaveNumber);
+
+		mcp.EnemyDead();
+		mcp.EnemyDead();
+		Play.Run("wait 0.02");
+		Assert.Equal(2, GameState.WaveNumber);
+
+		mcp.EnemyDead();
+		mcp.AddEnemyToCount();
+		Play.Run("wait 0.02");
+		Assert.Equal(4, mcp.EnemiesDead);
+		Assert.Equal(2, GameState.WaveNumber);
+	}
+
+	[Fact]
+	public void AShieldOfExactlyZeroSurvivesAndHitsAfterGameOverAreIgnored()
+	{
+		MCPScript mcp = Play.Game();
+		Play.Run("wait 3.1");
+		Play.Run("send MCP ShieldImpact 100");
+		Assert.Equal(0, mcp.ShieldPower);
+		Assert.False(Play.Find<Renderer>("GameOverCard(Clone)").enabled);
+
+		Play.Run("send MCP ShieldImpact 1");
+		Assert.True(Play.Find<Renderer>("GameOverCard(Clone)").enabled);
+		string late = Play.Run("send MCP ShieldImpact 50");
+		Assert.Equal(-1, mcp.ShieldPower);
+		Assert.DoesNotContain("GroundHitTone", late);
+	}
+
+	[Fact]
+	public void ShootingIgnoresEnemiesBeyondTheTouchRange()
+	{
+		MCPScript mcp = Play.Game();
+		mcp.tuning.touchRaycastRange = 15f;
+		Play.Run("wait 6");
+		Play.Until(() => Play.InView("CubeEnemy1(Clone)") != null);
+		Play.Run("click CubeEnemy1(Clone)");
+		Assert.Equal(0, Play.Find<ScoreObjectScript>("ScoreObject").score);
+		Assert.Equal(0, Play.Count("Explosion(Clone)"));
+	}
+
+	[Fact]
+	public void TheScoreMultiplierAppliesBeforeTruncationUntilANewGame()
+	{
+		Play.Game();
+		ScoreObjectScript score = Play.Find<ScoreObjectScript>("ScoreObject");
+		score.Multiplier = 1.5f;
+		score.AddToScore(100);
+		score.AddToScore(1);
+		Assert.Equal(151, score.score);
+		score.NewGame();
+		score.AddToScore(1);
+		Assert.Equal(1, score.score);
+	}
+
+	[Fact]
+	public void LoopOneVotesStartOnTheFirstAndStopBelowOne()
+	{
+		Play.Game();
+		AudioPlayerMasterScript audio = Play.Find<AudioPlayerMasterScript>("AudioPlayer");
+		AudioSource loopOne = Play.Find<AudioSource>("LoopPlayer01");
+		audio.ObjectOneVoteUp();
+		audio.ObjectOneVoteUp();
+		audio.ObjectOneVoteDown();
+		Assert.True(loopOne.isPlaying);
+		audio.ObjectOneVoteDown();
+		Assert.False(loopOne.isPlaying);
+
+		// An extra vote down leaves the count negative, so the next vote up does not restart it.
+		audio.ObjectOneVoteDown();
+		audio.ObjectOneVoteUp();
+		Assert.False(loopOne.isPlaying);
+	}
+
+	[Fact]
+	public void ATimedMessageClearsOnlyIfNoOtherMessageTookItsPlace()
+	{
+		Play.Game();
+		LeftSideTextScript left = Play.Find<LeftSideTextScript>("LeftSideText");
+		Play.Run("wait 3.1");
+		left.TimedDisplayMessage("FIRST");
+		Play.Run("wait 1");
+		left.TimedDisplayMessage("SECOND");
+		Play.Run("wait 1.5");
+		Assert.Equal("SECOND", Play.Text("LeftSideText"));
+		Play.Run("wait 0.6");
+		Assert.Equal(" ", Play.Text("LeftSideText"));
 	}
 }
