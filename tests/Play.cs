@@ -37,9 +37,14 @@ static class Play
 		return Find<MCPScript>("MCP");
 	}
 
+	/// <summary>
+	/// Runs a command; a script that threw on the way fails the test, as the engine only logs it.
+	/// </summary>
 	public static string Run(string command)
 	{
-		return Program.Run(command);
+		string printed = Program.Run(command);
+		Assert.Empty(EngineHost.Errors);
+		return printed;
 	}
 
 	public static T Find<T>(string name)

@@ -145,4 +145,17 @@ public class RuleTests
 		Play.Run("wait 0.6");
 		Assert.Equal(" ", Play.Text("LeftSideText"));
 	}
+
+	[Fact]
+	public void AnEnemyHitAndBlastInOneFrameScoresAndCountsOnce()
+	{
+		MCPScript mcp = Play.Game();
+		Play.Run("wait 6.1");
+		GameObject rock = GameObject.Find("CubeEnemy1(Clone)");
+		rock.SendMessage("YouHaveBeenHit");
+		rock.SendMessage("DeathByNumberBlast");
+		Play.Run("wait 0.02");
+		Assert.Equal(100, Play.Find<ScoreObjectScript>("ScoreObject").score);
+		Assert.Equal(1, mcp.EnemiesDead);
+	}
 }

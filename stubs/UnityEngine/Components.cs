@@ -95,7 +95,7 @@ namespace UnityEngine
 					if (box.enabled && Meets(ray, middle, half, out distance) && distance <= nearest)
 					{
 						nearest = distance;
-						hitInfo = new RaycastHit { collider = box, distance = distance };
+						hitInfo = new RaycastHit { collider = box };
 					}
 				}
 			}

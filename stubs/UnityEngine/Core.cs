@@ -34,8 +34,6 @@ namespace UnityEngine
 
 		public override int GetHashCode() { return base.GetHashCode(); }
 
-		public static implicit operator bool(Object o) { return o != null; }
-
 		/// <summary>
 		/// Takes effect at the end of the frame.
 		/// </summary>
@@ -69,8 +67,6 @@ namespace UnityEngine
 			Attach(transform);
 			EngineHost.all.Add(this);
 		}
-
-		public GameObject() : this("New Game Object") { }
 
 		public bool activeSelf { get { return active; } }
 
@@ -335,16 +331,14 @@ namespace UnityEngine
 		}
 	}
 
-	public class YieldInstruction { }
-
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal readonly float seconds;
 
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
