@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -91,12 +93,15 @@ public class GameTests
 	}
 
 	[Fact]
-	public void Job8TheBonusMonsterDropsSplittersVotesLoopOneAndLeavesWithoutDamage()
+	public void Job8BonusMonstersDropSplittersVoteLoopOneAndLeaveEitherEdgeWithoutDamage()
 	{
-		MCPScript mcp = Play.Game();
-		mcp.waves.waves[0].counts = new[] { 0, 0, 1 };
-		Assert.Contains("heard AmbientLoop (LoopPlayer01)", Play.Run("wait 6.1"));
+		MCPScript mcp = Play.Game(1, 2);
+		mcp.waves.waves[0].counts = new[] { 0, 0, 2 };
+		Assert.Contains("heard AmbientLoop (LoopPlayer01)", Play.Run("wait 7.3"));
 		AudioSource loopOne = Play.Find<AudioSource>("LoopPlayer01");
+		IEnumerable<int> directions = GameObject.FindGameObjectsWithTag("SpaceRock")
+			.Select(rock => rock.GetComponent<BonusMonster1Script>()).Where(m => m != null).Select(m => m.TravelDirection);
+		Assert.Equal(new[] { 1, 2 }, directions.OrderBy(d => d));
 		int splitters = 0;
 		Play.Until(() =>
 		{

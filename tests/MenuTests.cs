@@ -54,10 +54,13 @@ public class MenuTests
 	public void Job3ClicksThatHitNothingOrFallOutsideTheViewportDoNothing()
 	{
 		Play.Menu();
-		// With a taller screen the view has bars above and below.
+		Play.Run("click BoxColliderInstructions");
+		Play.Run("wait 2");
+		// The easy box now lies off the left edge, outside the viewport, where a ray would still meet it.
+		Play.Run("click BoxColliderEasy");
 		Play.Run("screen 960 1280");
-		Play.Run("click 480 100");
 		Play.Run("click 10 700");
+		Play.Run("click 480 100");
 		Play.Run("wait 3");
 		Assert.Equal(0, PlayerPrefs.GetInt("CurrentDifficultyLevel"));
 		Assert.Equal(0, EngineHost.LoadedScene);

@@ -77,6 +77,7 @@ public class RuleTests
 		Play.Run("wait 3.1");
 		Play.Run("send MCP ShieldImpact 100");
 		Assert.Equal(0, mcp.ShieldPower);
+		Assert.Equal("SHIELD POWER REDUCED", Play.Text("LeftSideText"));
 		Assert.False(Play.Find<Renderer>("GameOverCard(Clone)").enabled);
 
 		Play.Run("send MCP ShieldImpact 1");
@@ -108,8 +109,8 @@ public class RuleTests
 		score.AddToScore(1);
 		Assert.Equal(151, score.score);
 		score.NewGame();
-		score.AddToScore(1);
-		Assert.Equal(1, score.score);
+		score.AddToScore(3);
+		Assert.Equal(3, score.score);
 	}
 
 	[Fact]
