@@ -1,7 +1,6 @@
 // Stands in for the Unity engine: the player loop, scene loading, prefabs and instantiation, with a
 // small host API for the example and the tests.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 
