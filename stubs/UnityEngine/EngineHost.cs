@@ -407,7 +407,7 @@ namespace UnityEngine
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
 				{
-					if ((f.Attributes & FieldAttributes.NotSerialized) == 0)
+					if (!f.IsDefined(typeof(NonSerializedAttribute), false))
 					{
 						f.SetValue(target, MapValue(f.GetValue(source), map));
 					}
