@@ -39,14 +39,13 @@ namespace UnityEngine
 		/// </summary>
 		public static void Destroy(Object obj)
 		{
-			GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
-			if (!(go is null))
+			if (obj is GameObject go)
 			{
 				EngineHost.pendingDestroy.Add(go);
 			}
 		}
 
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+		public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
 		{
 			return EngineHost.Instantiate(original, position, rotation);
 		}
@@ -192,10 +191,9 @@ namespace UnityEngine
 	{
 		public GameObject gameObject { get; internal set; }
 		public Transform transform { get { return gameObject.transform; } }
-		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 
-		internal override bool Alive { get { return !destroyed && !gameObject.destroyed; } }
+		internal override bool Alive { get { return !gameObject.destroyed; } }
 
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 		public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
@@ -247,7 +245,7 @@ namespace UnityEngine
 			get { return parentTransform is null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); }
 		}
 
-		public Vector3 TransformPoint(Vector3 p)
+		internal Vector3 TransformPoint(Vector3 p)
 		{
 			return position + rotation * Vector3.Scale(lossyScale, p);
 		}

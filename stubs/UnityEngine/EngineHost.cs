@@ -339,9 +339,8 @@ namespace UnityEngine
 			Console.Error.WriteLine(e);
 		}
 
-		internal static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+		internal static GameObject Instantiate(GameObject source, Vector3 position, Quaternion rotation)
 		{
-			GameObject source = original as GameObject ?? (original as Component).gameObject;
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			GameObject copy;
 			awakeSuspended++;
@@ -364,7 +363,7 @@ namespace UnityEngine
 				awakeSuspended--;
 			}
 			AwakeTree(copy);
-			return (T)map[original];
+			return copy;
 		}
 
 		private static GameObject CloneTree(GameObject source, Transform parent, Dictionary<Object, Object> map)
