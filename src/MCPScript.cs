@@ -243,6 +243,7 @@ public class MCPScript : MonoBehaviour, IGameDirector
         scoreBoard.SetShieldDisplay(ShieldPower);
 
         GameState.WaveNumber = startingWave;
+        GameState.CurrentLevel = startingWave;
         WaveConfigure(startingWave);
     }
 

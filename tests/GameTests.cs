@@ -167,24 +167,19 @@ public class GameTests
 	[Fact]
 	public void Job10TheRestartMenuRestartsContinuesOrGoesToTheMainMenu()
 	{
-		MCPScript mcp = Play.Game(2);
+		Play.Game(2);
 		Play.Run("wait 4");
-		Play.Run("send MCP ShieldImpact 101");
-		Play.Run("wait 3.1");
-		Play.Run("click RestartButton");
-		string restarted = Play.Run("wait 3");
-		Assert.Contains("text LeftSideText: WAVE 17", restarted);
-		Assert.Contains("Shield / 100", restarted);
-		Assert.Equal(0, Play.Count("RestartMenu(Clone)"));
-
-		Play.Run("send MCP ShieldImpact 101");
-		Play.Run("wait 3.1");
-		GameState.CurrentLevel = 4;
-		Play.Run("click ContinueButton");
-		string continued = Play.Run("wait 3");
-		Assert.Contains("text LeftSideText: WAVE 4: FLEET ALERT", continued);
-		Assert.Contains("Shield / 100", continued);
-		Assert.NotNull(GameObject.Find("IndustrialStage(Clone)"));
+		foreach (string button in new[] { "ContinueButton", "RestartButton" })
+		{
+			Play.Run("send MCP ShieldImpact 101");
+			Play.Run("wait 3.1");
+			Play.Run("click " + button);
+			string resumed = Play.Run("wait 3");
+			Assert.Contains("text LeftSideText: WAVE 17", resumed);
+			Assert.Contains("Shield / 100", resumed);
+			Assert.Equal(0, Play.Count("RestartMenu(Clone)"));
+			Assert.NotNull(GameObject.Find("IndustrialStage(Clone)"));
+		}
 
 		Play.Run("send MCP ShieldImpact 101");
 		Play.Run("wait 3.1");

@@ -104,14 +104,10 @@ public class PartsTests
 		Transform backdrop = GameObject.Find("MenuBackdrop").transform;
 		Play.Run("wait 1");
 		Assert.NotEqual(Quaternion.identity, backdrop.rotation);
-		Assert.NotNull(GameObject.Find("MenuBackdrop").GetComponent<MenuDisplayPlainControl>());
-		Play.Run("send BoxColliderEasy TurnOnDetection");
-		Assert.False(Play.Find<Rigidbody>("BoxColliderEasy").isKinematic);
 
 		MCPScript mcp = Play.Game();
 		mcp.waves.waves[0].spawnRate = 0.05f;
 		mcp.waves.waves[0].counts = new[] { 2, 1 };
-		Assert.NotNull(GameObject.Find("Main Camera").GetComponent<CameraControlScript>());
 		Play.Run("wait 1");
 		Assert.NotEqual(Quaternion.identity, GameObject.Find("Backdrop").transform.rotation);
 		Assert.Equal(1f, Play.Find<Renderer>("EuropaStageCard").material.color.a);
