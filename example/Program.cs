@@ -164,7 +164,8 @@ public static class Program
 			return "no live object named " + name;
 		}
 		StringBuilder s = new StringBuilder();
-		s.Append(name + ": position " + go.transform.position + ", scale " + go.transform.localScale + ", active " + go.activeInHierarchy);
+		s.Append(name + ": position " + go.transform.position + ", scale " + go.transform.localScale + ", active " + go.activeInHierarchy
+			+ ", rotation " + go.transform.rotation);
 		Renderer renderer = go.GetComponent<Renderer>();
 		if (renderer != null)
 		{
@@ -175,6 +176,12 @@ public static class Program
 		if (cam != null)
 		{
 			s.Append("\n  camera rect " + cam.rect);
+		}
+		AudioSource sound = go.GetComponent<AudioSource>();
+		if (sound != null)
+		{
+			s.Append("\n  sound " + (sound.clip != null ? sound.clip.name : "none") + ", playing " + sound.isPlaying
+				+ ", pitch " + sound.pitch.ToString("F2", CultureInfo.InvariantCulture) + ", loop " + sound.loop);
 		}
 		return s.ToString();
 	}

@@ -101,6 +101,8 @@ namespace UnityEngine
 			Quaternion r = q * new Quaternion(v.x, v.y, v.z, 0f) * Inverse(q);
 			return new Vector3(r.x, r.y, r.z);
 		}
+
+		public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2}, {3:F2})", x, y, z, w); }
 	}
 
 	public struct Color
