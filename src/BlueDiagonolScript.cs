@@ -94,9 +94,8 @@ public class BlueDiagonolScript : EnemyBase
         startingPosition = target;
         pos = 0;
 
-        // Index runs 1 to Length-1 in the integer range call, so the last mid target is never
-        // picked, under Unity exclusive-max semantics.
-        RandomNum = RandomCompat.RangeInt(1, MidTargets.Length);
+        // Index runs 1 to Length, as the integer range call excludes its upper bound.
+        RandomNum = RandomCompat.RangeInt(1, MidTargets.Length + 1);
         if (RandomNum >= 1 && RandomNum <= MidTargets.Length)
         {
             target = MidTargets[RandomNum - 1];
@@ -113,9 +112,8 @@ public class BlueDiagonolScript : EnemyBase
         startingPosition = target;
 
         pos = 0;
-        // The roll uses the mid-target count but indexes end targets; values above 3 keep the old
-        // target.
-        RandomNum = RandomCompat.RangeInt(1, MidTargets.Length);
+        // The roll indexes end targets, so the dive always gets a new target.
+        RandomNum = RandomCompat.RangeInt(1, EndTargets.Length + 1);
         if (RandomNum >= 1 && RandomNum <= EndTargets.Length)
         {
             target = EndTargets[RandomNum - 1];
@@ -134,12 +132,14 @@ public class BlueDiagonolScript : EnemyBase
 
     public override void YouHaveBeenHit()
     {
+        if (deathBegun) { return; }
         SpawnAtSelf(ExplosionPreFab);
         ShutDownAndDestruct();
     }
 
     public override void DeathByNumberBlast()
     {
+        if (deathBegun) { return; }
         SpawnAtSelf(SmartBombExplosion);
         ShutDownAndDestruct();
     }

@@ -167,12 +167,14 @@ public class BonusMonster1Script : EnemyBase
 
     public override void YouHaveBeenHit()
     {
+        if (deathBegun) { return; }
         SpawnAtSelf(ExplosionPreFab);
         ShutDownAndDestruct();
     }
 
     public override void DeathByNumberBlast()
     {
+        if (deathBegun) { return; }
         SpawnAtSelf(SmartBombExplosion);
         ShutDownAndDestruct();
     }

@@ -100,12 +100,14 @@ public class CubeEnemyScript : EnemyBase
 
     public override void YouHaveBeenHit()
     {
+        if (deathBegun) { return; }
         SpawnAtSelf(ExplosionPreFab);
         ShutDownAndDestruct();
     }
 
     public override void DeathByNumberBlast()
     {
+        if (deathBegun) { return; }
         SpawnAtSelf(SmartBombExplosion);
         ShutDownAndDestruct();
     }

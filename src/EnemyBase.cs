@@ -17,7 +17,7 @@ public abstract class EnemyBase : MonoBehaviour, IShootable, IBlastable, IRemote
 	protected IGameDirector director;
 	protected IScoreBoard scoreBoard;
 	protected GameTuning tuning;
-	private bool deathBegun;
+	protected bool deathBegun;
 
 	public abstract void YouHaveBeenHit();
 	public abstract void DeathByNumberBlast();

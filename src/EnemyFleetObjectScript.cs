@@ -39,12 +39,14 @@ public class EnemyFleetObjectScript : EnemyBase
 
     public override void YouHaveBeenHit()
     {
+        if (deathBegun) { return; }
         SpawnAtSelf(ExplosionPreFab);
         ShutDownAndDestruct();
     }
 
     public override void DeathByNumberBlast()
     {
+        if (deathBegun) { return; }
         SpawnAtSelf(SmartBombExplosion);
         ShutDownAndDestruct();
     }

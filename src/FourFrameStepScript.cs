@@ -77,7 +77,8 @@ private int cycleGeneration;
 
     void StartCycle()
     {
-        StartCoroutine(CycleUVs(cycleGeneration));
+        // A new cycle retires any other pending one, so two starts never leave two cycles.
+        StartCoroutine(CycleUVs(++cycleGeneration));
     }
 
     /// <summary>

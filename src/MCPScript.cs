@@ -86,6 +86,7 @@ public class MCPScript : MonoBehaviour, IGameDirector
     private bool gameOverFired;
     private Coroutine spawnCoroutine;
     private Coroutine waveConfigureCoroutine;
+    private Coroutine randomWaveCoroutine;
 
     private void Awake()
     {
@@ -209,11 +210,11 @@ public class MCPScript : MonoBehaviour, IGameDirector
         // zoneStartWaves needs one entry per stage prefab. For example, zone 2 starts at
         // zoneStartWaves[1].
         startingWave = tuning.zoneStartWaves[startingZone - 1];
-        // Zone 1 keeps the default currentZone and skips a second RoundStart, since Awake already
-        // played one.
+        // A restart sets currentZone back, so Continue loads this zone's stage. Zone 1 skips a
+        // second RoundStart, since Awake already played one.
+        currentZone = startingZone;
         if (startingZone > 1)
         {
-            currentZone = startingZone;
             audioPlayer.RoundStart();
         }
 
@@ -334,13 +335,18 @@ public class MCPScript : MonoBehaviour, IGameDirector
         EnemyGenOn = false;
         DestroyCurrentStage();
 
-        // Kill any in-flight spawn or wave-configure coroutines so the next wave
+        // Kill any in-flight spawn, wave-configure or random-wave coroutines so the next wave
         // cannot start after the game-over.
         StopSpawning();
         if (waveConfigureCoroutine != null)
         {
             StopCoroutine(waveConfigureCoroutine);
             waveConfigureCoroutine = null;
+        }
+        if (randomWaveCoroutine != null)
+        {
+            StopCoroutine(randomWaveCoroutine);
+            randomWaveCoroutine = null;
         }
         // Late EnemyDead calls from the enemies destroyed above are then ignored.
         waveActive = false;
@@ -475,7 +481,7 @@ public class MCPScript : MonoBehaviour, IGameDirector
 
     public void RandomWaveGenerator(int wave)
     {
-        StartCoroutine(RandomWaveGeneratorRoutine(wave));
+        randomWaveCoroutine = StartCoroutine(RandomWaveGeneratorRoutine(wave));
     }
 
     IEnumerator RandomWaveGeneratorRoutine(int wave)

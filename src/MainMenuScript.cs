@@ -45,13 +45,19 @@ public class MainMenuScript : MonoBehaviour
 
     public void MoveMainTitlesOffScreen()
     {
-        // Methods are invoked by name, so renaming them breaks these strings.
+        // Methods are invoked by name, so renaming them breaks these strings. A slide-back still
+        // running is cancelled first, so the opposite steps do not undo each other.
+        CancelInvoke("MoveMainTitlesOnScreenLERP");
+        CancelInvoke("MoveInstructionsOffScreenLERP");
+        HideInstructionsFlag = 0;
         InvokeRepeating("MoveMainTitlesOffScreenLERP", invokeStartDelay, Lerp01Interval);
         InvokeRepeating("MoveInstructionsOnScreenLERP", invokeStartDelay, Lerp01Interval);
     }
 
     public void MoveMainTitlesOnScreen()
     {
+        CancelInvoke("MoveMainTitlesOffScreenLERP");
+        CancelInvoke("MoveInstructionsOnScreenLERP");
         InvokeRepeating("MoveMainTitlesOnScreenLERP", invokeStartDelay, Lerp01Interval);
         InvokeRepeating("MoveInstructionsOffScreenLERP", invokeStartDelay, Lerp01Interval);
     }
@@ -94,7 +100,7 @@ public class MainMenuScript : MonoBehaviour
     public void MoveInstructionsOffScreenLERP()
     {
         // The flag makes HideInstructions run once per slide-out. It is reset when the slide
-        // finishes.
+        // finishes or a slide-away cancels it.
         if (HideInstructionsFlag == 0) 
         {
             this.InstructionsTextScript.HideInstructions();

@@ -21,6 +21,7 @@ public class ShakeScript : MonoBehaviour, ICameraShake
 	public float shakeDecrease = 0.4f;
 
 	public float i;
+	private Coroutine glide;
 
 	private void Update()
 	{
@@ -46,7 +47,12 @@ public class ShakeScript : MonoBehaviour, ICameraShake
 				ShakeStatus = 1;
 				// The camera glides from waypoint1 to waypoint2. Both must be assigned, or
 				// Distance throws.
-				StartCoroutine(BackToStartPos());
+				// An earlier glide still running is stopped, so two never share i.
+				if (glide != null)
+				{
+					StopCoroutine(glide);
+				}
+				glide = StartCoroutine(BackToStartPos());
 				return;
 			default:
 				return;

@@ -31,6 +31,9 @@ public class VideoMasterFadeScript : MonoBehaviour
 	    // With lerpMagic 0.03584 and Incoming 2, each tick adds 0.01792, about 56 ticks at 0.033
 	    // s, roughly two seconds.
 	    lerpIncrement = lerpMagic / Incoming;
+	    // Cancels a running fade, so invokes never stack or push lerpPos in opposite directions.
+	    CancelInvoke("FadeOutLERP");
+	    CancelInvoke("FadeInLERP");
 		InvokeRepeating ("FadeInLERP", firstInvokeDelay, lerpInterval);
 	}
 

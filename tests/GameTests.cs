@@ -78,6 +78,16 @@ public class GameTests
 		Assert.Equal(2, GameState.WaveNumber);
 		Assert.Null(GameObject.Find("EuropaStage(Clone)"));
 		Assert.NotNull(GameObject.Find("IndustrialStage(Clone)"));
+
+		// A restart goes back to zone 1, and so does a Continue after it.
+		foreach (string button in new[] { "RestartButton", "ContinueButton" })
+		{
+			Play.Run("send MCP ShieldImpact 101");
+			Play.Run("wait 3.1");
+			Play.Run("click " + button);
+			Play.Run("wait 3");
+			Assert.NotNull(GameObject.Find("EuropaStage(Clone)"));
+		}
 	}
 
 	[Fact]
@@ -173,6 +183,8 @@ public class GameTests
 		{
 			Play.Run("send MCP ShieldImpact 101");
 			Play.Run("wait 3.1");
+			// The generated wave 17 was still in its gap, and spawns nothing after the game over.
+			Assert.Empty(GameObject.FindGameObjectsWithTag("SpaceRock"));
 			Play.Run("click " + button);
 			string resumed = Play.Run("wait 3");
 			Assert.Contains("text LeftSideText: WAVE 17", resumed);

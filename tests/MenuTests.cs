@@ -33,6 +33,14 @@ public class MenuTests
 		Assert.Equal(0f, GameObject.Find("MainTitles").transform.position.x, 2);
 		Assert.Equal(60f, GameObject.Find("InstructionsPage").transform.position.x, 2);
 		Assert.DoesNotContain("InstructionsText", back);
+
+		// Going back while the page still slides on turns both slides round.
+		Play.Run("click BoxColliderInstructions");
+		Play.Run("wait 0.8");
+		Play.Run("click GoBackDisplay");
+		Play.Run("wait 2");
+		Assert.Equal(0f, GameObject.Find("MainTitles").transform.position.x, 2);
+		Assert.Equal(60f, GameObject.Find("InstructionsPage").transform.position.x, 2);
 	}
 
 	[Fact]
