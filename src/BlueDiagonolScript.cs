@@ -47,8 +47,8 @@ public class BlueDiagonolScript : EnemyBase
         // Random z spin in degrees per second.
         rotatDir = new Vector3(0,0,RandomCompat.RangeInt(SpinZRange.x,SpinZRange.y));
         
-        float targetX = (float)RandomCompat.RangeInt(StartXRange.x, StartXRange.y);
-        float targetY = (float)RandomCompat.RangeInt(StartYRange.x, StartYRange.y);
+        float targetX = RandomCompat.RangeInt(StartXRange.x, StartXRange.y);
+        float targetY = RandomCompat.RangeInt(StartYRange.x, StartYRange.y);
 
         target = new Vector3(targetX, targetY, LaneZ);
         // Overrides the inspector value, so no zig-zag turns are made and the first arrival heads

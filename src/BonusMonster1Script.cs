@@ -64,7 +64,7 @@ public class BonusMonster1Script : EnemyBase
             targetX = EdgeX;
         }
 
-        float targetY = (float)RandomCompat.RangeInt(StartYRange.x, StartYRange.y);
+        float targetY = RandomCompat.RangeInt(StartYRange.x, StartYRange.y);
 
         target = new Vector3(targetX, targetY, LaneZ);
         DeathCount = 0;
@@ -151,7 +151,7 @@ public class BonusMonster1Script : EnemyBase
         }
 
         pos = 0;
-        float targetY = (float)RandomCompat.RangeInt(EndYRange.x, EndYRange.y);
+        float targetY = RandomCompat.RangeInt(EndYRange.x, EndYRange.y);
 
         target = new Vector3(targetEndX, targetY, LaneZ);
         JourneyDistance = Vector3.Distance(target, startingPosition);

@@ -36,7 +36,7 @@ public class CubeEnemyScript : EnemyBase
         
         // Float x start; sign decides the side it falls toward.
         randomXPos = RandomCompat.RangeFloat(StartXRange.x, StartXRange.y);
-        float targetY = (float)RandomCompat.RangeInt(StartYRange.x, StartYRange.y);
+        float targetY = RandomCompat.RangeInt(StartYRange.x, StartYRange.y);
         // Only the sign is used; an exact zero start leaves x unchanged, dropping it straight
         // down.
         startDistance = randomXPos;

@@ -13,8 +13,7 @@ public class TriParticle01Script : MonoBehaviour
     private void Awake()
     {
         // Sets a random z spin in degrees per second. The sign gives the direction.
-        int rotationAxis = RandomCompat.RangeInt(spinMin, spinMax);
-        RotatDir = new Vector3(0, 0, rotationAxis);
+        RotatDir = new Vector3(0, 0, RandomCompat.RangeInt(spinMin, spinMax));
         StartCoroutine(SelfDestruct());
     }  	
 
