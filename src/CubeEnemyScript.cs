@@ -22,7 +22,7 @@ public class CubeEnemyScript : EnemyBase
     private Vector3 target;
     private Vector3 startingPosition;
     private Vector3 rotatDir;
-    private float startDistance;
+    private float startX;
     private float randomXPos;
     private float pos;
 
@@ -39,7 +39,7 @@ public class CubeEnemyScript : EnemyBase
         float targetY = RandomCompat.RangeInt(StartYRange.x, StartYRange.y);
         // Only the sign is used; an exact zero start leaves x unchanged, dropping it straight
         // down.
-        startDistance = randomXPos;
+        startX = randomXPos;
         target = new Vector3(randomXPos, targetY, LaneZ);
         DeathCount = 0;
     }
@@ -75,13 +75,13 @@ public class CubeEnemyScript : EnemyBase
         startingPosition = target;
 
         pos = 0;
-        if (startDistance > 0)
+        if (startX > 0)
         {
             // Range -5 to -15 is passed reversed; the result depends on how the random helper
             // orders bounds.
             randomXPos = RandomCompat.RangeInt(-DeathXRange.x, -DeathXRange.y);
         }
-        else if (startDistance < 0)
+        else if (startX < 0)
         {
             randomXPos = RandomCompat.RangeInt(DeathXRange.x, DeathXRange.y);
         }

@@ -511,17 +511,17 @@ public class MCPScript : MonoBehaviour, IGameDirector
         WaveMaker(spawnRate, speedTop, speedBottom, counts);
     }
 
-    public void WaveMaker(float ECRate, int SpeedT, int SpeedB, int[] enemyCounts)
+    public void WaveMaker(float spawnRate, int speedTop, int speedBottom, int[] enemyCounts)
     {
         // Per-wave counters reset here. EnemiesActive is not reset.
         EnemiesDead = 0;
         EnemyCount = 0;
         enemiesAdded = 0;
 
-        enemyMinSpeed = SpeedB;
-        enemySpeedRangeTop = SpeedT;
+        enemyMinSpeed = speedBottom;
+        enemySpeedRangeTop = speedTop;
         EnemyGenOn = true;
-        enemyCreateRate = ECRate;
+        enemyCreateRate = spawnRate;
 
         enemiesTotal = 0;
         for (int i = 0; i < enemyQuota.Length; i++)
